@@ -137,7 +137,7 @@ public class BasicButton : MonoBehaviour {
 				_clickAvail = false;
 			}
 			
-		}else if(InputHandler.touchDown || (!_mouseEnabled && !InputHandler.touchDown)){
+		}else if(_clickAvail || (!_mouseEnabled && !InputHandler.touchDown)){
 			
 			if(_clickAvail){		
 				if(vectorIntersect(InputHandler.touchPos)){

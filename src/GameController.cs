@@ -41,6 +41,7 @@ public class GameController : MonoBehaviour {
 	public GameObject newHighScorePopUpPF;
 	public GameObject menuPF;
 	public GameObject pausePF;
+	private GameObject _pauseMenu;
 	public GameObject creditsPF;
 	public GameObject scoresPF;
 	public GameObject shopPF;
@@ -1308,6 +1309,7 @@ public class GameController : MonoBehaviour {
 	void addPauseMenu (){
 
 		GameObject newMenu = Instantiate(pausePF) as GameObject;
+		_pauseMenu = newMenu;
 		Vector3 pos = new Vector3(0,-0.4f,0);
 		newMenu.transform.position = pos;
 
@@ -1327,6 +1329,7 @@ public class GameController : MonoBehaviour {
 
 		}else{
 			SoundManager.PlaySFX(SoundManager.SFXTypes.rolling_loop,speed-1,1f,true);
+			Destroy(_pauseMenu);
 			Time.timeScale = 1;
 			SoundManager.PlayMusic(SoundManager.SoundMusicTypes.mainTrack, 1f,startTime);
 		}
