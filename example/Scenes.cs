@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class Scenes
 {
-	static readonly Dictionary<string, Sprite> _sprites = new Dictionary<string, Sprite>();
+	static Dictionary<string, Sprite> _sprites = new Dictionary<string, Sprite>();
 
 	// A blank sprite, w by h units, with its pivot at (0.5, pivotY) of its height.
 	public static Sprite S(string name, float w, float h, float pivotY = 0.5f)

@@ -73,7 +73,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
+		static Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 		static string _root;
 
 		// Host side: the Resources folder; by default the nearest one above the program.
@@ -152,7 +152,15 @@ namespace UnityEngine
 		internal void Wait() { _task.Wait(); }
 		public byte[] bytes { get { Wait(); return _bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public Texture2D texture { get { return ReadPng(bytes); } }
+		public Texture2D texture
+		{
+			get
+			{
+				Texture2D t = ReadPng(bytes);
+				t.name = Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath);
+				return t;
+			}
+		}
 
 		// Width and height from the PNG header; the pixels are not needed.
 		internal static Texture2D ReadPng(byte[] b)

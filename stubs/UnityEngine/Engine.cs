@@ -11,13 +11,13 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
-		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<Object> destroyQueue = new List<Object>();
-		internal static readonly List<AudioSource> playing = new List<AudioSource>();
-		static readonly Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
+		internal static List<GameObject> objects = new List<GameObject>();
+		internal static List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
+		internal static List<Coroutine> coroutines = new List<Coroutine>();
+		internal static List<Object> destroyQueue = new List<Object>();
+		internal static List<AudioSource> playing = new List<AudioSource>();
+		static Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
+		static Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
 		static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
 		static float _fixedTime;
 		internal static bool loading;

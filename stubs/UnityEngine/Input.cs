@@ -9,10 +9,10 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> _up = new HashSet<KeyCode>();
-		static readonly List<KeyCode> _pressNext = new List<KeyCode>();
+		static HashSet<KeyCode> _held = new HashSet<KeyCode>();
+		static HashSet<KeyCode> _down = new HashSet<KeyCode>();
+		static HashSet<KeyCode> _up = new HashSet<KeyCode>();
+		static List<KeyCode> _pressNext = new List<KeyCode>();
 		static bool _mouseHeld, _mouseDown, _mouseUp, _clickNext;
 		static string _typeNext = "";
 
