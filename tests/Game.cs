@@ -80,7 +80,7 @@ public sealed class Game : IDisposable
 	public GameController GC { get { return GameObject.FindWithTag("GameController").GetComponent<GameController>(); } }
 	public PlayerControl Bear { get { GameObject p = GameObject.FindWithTag("Player"); return p == null ? null : p.GetComponent<PlayerControl>(); } }
 	public static GameObject Find(string name) { return GameObject.Find(name); }
-	public static IEnumerable<GameObject> Named(string prefix) { return Engine.Objects.Where(o => o.name.StartsWith(prefix)); }
+	public IEnumerable<GameObject> Named(string prefix) { return Engine.Objects.Where(o => o.name.StartsWith(prefix)); }
 
 	// Clicks the middle of the named object's sprite.
 	public string Click(string name)
@@ -96,13 +96,14 @@ public sealed class Game : IDisposable
 		if (!Until(() => GC.state == GC.IN_GAME)) throw new Exception("the round did not start");
 	}
 
-	// Jumps (twice for a tall one) as the next obstacle comes over the ball.
+	// Jumps (twice for a tall one) in time for the next obstacle that the ball knocks over its top.
 	public void JumpNext(bool twice = false)
 	{
-		if (!Until(() => Named("").Any(o => o.GetComponent<ObsticalBasic>() != null && o.GetComponent<ObsticalBasic>().hitball && o.transform.position.y > -0.33f)))
+		ObsticalBasic[] before = Engine.Objects.Select(o => o.GetComponent<ObsticalBasic>()).Where(o => o != null && o.hitball).ToArray();
+		if (!Until(() => Engine.Objects.Any(o => o.GetComponent<ObsticalBasic>() != null && o.GetComponent<ObsticalBasic>().hitball && !before.Contains(o.GetComponent<ObsticalBasic>()))))
 			throw new Exception("no obstacle came");
-		Do("key space");
-		if (twice) Do("frames 14", "key space");
+		if (twice) Do("frames 4", "key space", "frames 12", "key space");
+		else Do("frames 10", "key space");
 	}
 
 	public void Dispose()

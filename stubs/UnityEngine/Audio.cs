@@ -35,6 +35,7 @@ namespace UnityEngine
 
 		public void Stop()
 		{
+			if (isPlaying) Engine.Print((clip.music ? "music: stop " : "sound: stop ") + clip.name);
 			isPlaying = false;
 			_time = 0;
 			Engine.playing.Remove(this);
@@ -46,7 +47,7 @@ namespace UnityEngine
 			_time += dt * pitch;
 			if (_time < clip.length) return;
 			if (loop && clip.length > 0) _time %= clip.length;
-			else Stop();
+			else { isPlaying = false; _time = 0; Engine.playing.Remove(this); }
 		}
 	}
 }
