@@ -17,6 +17,7 @@ public sealed class Game : IDisposable
 	public const string ServerUrl = "http://127.0.0.1:18077";
 	public readonly List<string> Lines = new List<string>();
 	public readonly string Prefs;
+	readonly bool _ownPrefs;
 	WebApplication _server;
 
 	[ModuleInitializer]
@@ -32,10 +33,12 @@ public sealed class Game : IDisposable
 	{
 		Fresh();
 		if (server) _server = WebServer.Start(ServerUrl);
+		_ownPrefs = prefs == null;
 		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "rollerpolar-test-" + Guid.NewGuid() + ".prefs");
 		Engine.print = Lines.Add;
 		Program.Setup(new[] { "--platform", platform, "--seed", seed.ToString(), "--prefs", Prefs });
 		Engine.LoadScene(Program.Setup(new[] { "--scene", scene }));
+		Engine.RunFrame();
 	}
 
 	// Statics start as in a new process: each takes back the value its initializer gave it.
@@ -55,7 +58,7 @@ public sealed class Game : IDisposable
 	static void Fresh()
 	{
 		foreach ((FieldInfo field, object value) in Initial)
-			field.SetValue(null, value is Array a ? a.Clone() : value is ICollection c && !(value is Array) ? Activator.CreateInstance(value.GetType()) : value);
+			field.SetValue(null, value is Array a ? a.Clone() : value != null && value.GetType().GetMethod("Clear") != null ? Activator.CreateInstance(value.GetType()) : value);
 	}
 
 	// Runs the commands and returns what they printed.
@@ -82,11 +85,11 @@ public sealed class Game : IDisposable
 	public static GameObject Find(string name) { return GameObject.Find(name); }
 	public IEnumerable<GameObject> Named(string prefix) { return Engine.Objects.Where(o => o.name.StartsWith(prefix)); }
 
-	// Clicks the middle of the named object's sprite.
+	// Clicks the middle of the named object's sprite, and lets what that opens start.
 	public string Click(string name)
 	{
 		Bounds b = Find(name).GetComponent<Renderer>().bounds;
-		return Do(FormattableString.Invariant($"click {b.center.x} {b.center.y}"));
+		return Do(FormattableString.Invariant($"click {b.center.x} {b.center.y}"), "frames 1");
 	}
 
 	// From the title: space, then the roll-in, until the round is on.
@@ -94,6 +97,14 @@ public sealed class Game : IDisposable
 	{
 		Do("key space");
 		if (!Until(() => GC.state == GC.IN_GAME)) throw new Exception("the round did not start");
+	}
+
+	// A round lost by standing still, until the game over menu has settled.
+	public void LoseRound()
+	{
+		StartRound();
+		if (!Until(() => GC.state == GC.GAME_OVER, 900)) throw new Exception("the round did not end");
+		if (!Until(() => GameObject.FindWithTag("Menu").GetComponent<MenuControl>().isReady, 400)) throw new Exception("no menu");
 	}
 
 	// Jumps (twice for a tall one) in time for the next obstacle that the ball knocks over its top.
@@ -109,6 +120,6 @@ public sealed class Game : IDisposable
 	public void Dispose()
 	{
 		if (_server != null) _server.StopAsync().Wait();
-		File.Delete(Prefs);
+		if (_ownPrefs) File.Delete(Prefs);
 	}
 }
