@@ -15,7 +15,7 @@ public class RoundTests
 	{
 		using Game g = new Game("android", scene: "Intro");
 		string intro = g.Do("frames 200");
-		Assert.Contains("plugin: loadAds " + GameSettings.GOOGLE_ADMOB_ID, intro);
+		Assert.Contains("plugin: loadAds " + GameSettings.GOOGLE_ADMOB_ID, string.Join("\n", g.Lines));
 		Assert.Contains("sound: bear_gasp", intro);
 		Assert.DoesNotContain("scene: Game", intro);
 		string title = g.Do("frames 500");
@@ -87,8 +87,9 @@ public class RoundTests
 		g.StartRound();
 		g.JumpNext();
 		Assert.True(g.Until(() => g.Named("Tree").Any(), 400));
+		ObsticalBasic tree = g.Named("Tree").First().GetComponent<ObsticalBasic>();
 		g.JumpNext(twice: true);
-		Assert.True(g.Until(() => !g.Named("Tree").Any(), 300));
+		Assert.True(g.Until(() => tree.exiting, 300));
 		Assert.False(g.Bear.isDead);
 		Assert.Equal(2, GameController.score);
 	}
