@@ -86,9 +86,10 @@ public sealed class Game : IDisposable
 	public IEnumerable<GameObject> Named(string prefix) { return Engine.Objects.Where(o => o.name.StartsWith(prefix)); }
 
 	// Clicks the middle of the named object's sprite, and lets what that opens start.
-	public string Click(string name)
+	public string Click(string name) { return Click(Find(name)); }
+	public string Click(GameObject target)
 	{
-		Bounds b = Find(name).GetComponent<Renderer>().bounds;
+		Bounds b = target.GetComponent<Renderer>().bounds;
 		return Do(FormattableString.Invariant($"click {b.center.x} {b.center.y}"), "frames 1");
 	}
 
