@@ -100,6 +100,15 @@ public sealed class Game : IDisposable
 		if (!Until(() => GC.state == GC.IN_GAME)) throw new Exception("the round did not start");
 	}
 
+	// Waits for the cross-promotion pop-up and closes it.
+	public void ClosePopUp()
+	{
+		SpriteRenderer popup = Find("PopupAd").GetComponent<SpriteRenderer>();
+		if (!Until(() => popup.enabled, 60)) throw new Exception("no pop-up");
+		Click("PopupClose");
+		Until(() => !popup.enabled, 60);
+	}
+
 	// A round lost by standing still, until the game over menu has settled.
 	public void LoseRound()
 	{
