@@ -5,11 +5,6 @@ using Xunit;
 // Each kind of crash PlayerControl knows, reached by an obstacle the ball knocks over its top.
 public class CrashTests
 {
-	static GameObject Place(GameObject prefab, float x)
-	{
-		return (GameObject)Object.Instantiate(prefab, new Vector3(x, x * 0.2f - 0.88f, 0), Quaternion.identity);
-	}
-
 	[Theory]
 	[InlineData("ObBigPF1", "tree", null, false)]
 	[InlineData("ObBigPF2", "Moose", null, false)]
@@ -20,7 +15,7 @@ public class CrashTests
 	{
 		using Game g = new Game("android");
 		g.StartRound();
-		Place((GameObject)typeof(GameController).GetField(prefab).GetValue(g.GC), -1f);
+		Game.Place((GameObject)typeof(GameController).GetField(prefab).GetValue(g.GC), -1f);
 		Assert.True(g.Until(() => g.Bear.isDead, 200));
 		string crash = g.Do("frames 30");
 		Assert.Contains("plugin: trackEvent Gameplay / What Killed Them / " + label, string.Join("\n", g.Lines));
@@ -52,14 +47,14 @@ public class CrashTests
 	{
 		using Game g = new Game("android");
 		g.StartRound();
-		Place(g.GC.ObLooper1, -1f).GetComponent<ObsticalBasic>().setLoops(2);
+		Game.Place(g.GC.ObLooper1, -1f).GetComponent<ObsticalBasic>().setLoops(2);
 		Assert.True(g.Until(() => g.Bear.isDead, 200));
 		Assert.True(g.Until(() => g.GC.state == g.GC.GAME_OVER, 400));
 		Assert.DoesNotContain("achievement_trip_hat", string.Join("\n", g.Lines));
 
 		using Game last = new Game("android");
 		last.StartRound();
-		Place(last.GC.ObLooper1, -1f);
+		Game.Place(last.GC.ObLooper1, -1f);
 		Assert.True(last.Until(() => last.Bear.isDead, 200));
 		Assert.Contains("plugin: reportAchievement achievement_trip_hat", string.Join("\n", last.Lines));
 	}
@@ -70,7 +65,7 @@ public class CrashTests
 		using Game g = new Game();
 		g.StartRound();
 		g.Bear.isDead = true;
-		ObsticalBasic snowman = Place(g.GC.ObLooper1, -1f).GetComponent<ObsticalBasic>();
+		ObsticalBasic snowman = Game.Place(g.GC.ObLooper1, -1f).GetComponent<ObsticalBasic>();
 		snowman.setLoops(2);
 		Assert.True(g.Until(() => snowman.hitball, 100));
 		Assert.True(g.Until(() => snowman.getLoops() == 1, 130));
@@ -98,7 +93,7 @@ public class CrashTests
 	{
 		using Game g = new Game("android");
 		g.StartRound();
-		ObsticalBasic beaver = Place(g.GC.ObBeaverPF, -2.1f).GetComponent<ObsticalBasic>();
+		ObsticalBasic beaver = Game.Place(g.GC.ObBeaverPF, -2.1f).GetComponent<ObsticalBasic>();
 		Assert.Contains("sound: beaver_alarm", g.Do("frames 60"));
 		Assert.True(g.Until(() => beaver.exiting, 60));
 		g.Do("frames 120");

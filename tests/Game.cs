@@ -85,6 +85,12 @@ public sealed class Game : IDisposable
 	public static GameObject Find(string name) { return GameObject.Find(name); }
 	public IEnumerable<GameObject> Named(string prefix) { return Engine.Objects.Where(o => o.name.StartsWith(prefix)); }
 
+	// Puts a copy of the prefab on the hill's path at x, up the slope from the ball.
+	public static GameObject Place(GameObject prefab, float x)
+	{
+		return (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(x, x * 0.2f - 0.88f, 0), Quaternion.identity);
+	}
+
 	// Clicks the middle of the named object's sprite, and lets what that opens start.
 	public string Click(string name) { return Click(Find(name)); }
 	public string Click(GameObject target)

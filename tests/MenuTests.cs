@@ -207,7 +207,7 @@ public class MenuTests
 		using (Game g = new Game(prefs: prefs))
 		{
 			g.StartRound();
-			Object.Instantiate(g.GC.CoinPF, new Vector3(-1f, -1.08f, 0), Quaternion.identity);
+			Game.Place(g.GC.CoinPF, -1f);
 			g.JumpNext();
 			g.Until(() => GameController.score == 1);
 			g.Until(() => g.GC.state == g.GC.GAME_OVER, 900);

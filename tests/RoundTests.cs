@@ -5,11 +5,6 @@ using Xunit;
 // A round: intro, title, start, roll-in, jumps, obstacles, scoring, coins and the speed-up ball.
 public class RoundTests
 {
-	static GameObject Place(GameObject prefab, float x)
-	{
-		return (GameObject)Object.Instantiate(prefab, new Vector3(x, x * 0.2f - 0.88f, 0), Quaternion.identity);
-	}
-
 	[Fact]
 	public void IntroPlaysThenTheTitleComes()
 	{
@@ -109,8 +104,8 @@ public class RoundTests
 	{
 		using Game g = new Game();
 		g.StartRound();
-		Place(g.GC.CoinPF, -1f);
-		Place(g.GC.CoinPF, -1.4f);
+		Game.Place(g.GC.CoinPF, -1f);
+		Game.Place(g.GC.CoinPF, -1.4f);
 		string run = g.Do("frames 120");
 		Assert.Equal(2, GameController.coins);
 		Assert.Contains("sound: coin_collect_1", run);
