@@ -147,6 +147,7 @@ public static class Scenes
 		sky.AddComponent<ScreenFill>();
 		GameObject hills = Obj("Mountains", S("mountains", 9.6f, 1f), null, null, 0, 0.4f);
 		hills.AddComponent<ScreenWrapBG>();
+		Obj("Snowbank", S("snowbank", 2.4f, 0.3f), null, null, 0, -1.45f).AddComponent<ScreenFillScaleX>();
 		GameObject hill = Obj("Hill", S("hill", 6.4f, 2.56f), "Hill", null, 0, -1.2f);
 		hill.AddComponent<SlopeControl>().duplicate = Prefab("HillSegment", S("hill", 6.4f, 2.56f));
 
@@ -364,7 +365,7 @@ public static class Scenes
 		PopupController pc = popup.AddComponent<PopupController>();
 		pc.overlay = Obj("PopupOverlay", S("overlay", 4.8f, 3.2f), null, popup);
 		pc.frame = Obj("PopupFrame", S("popup_frame", 2.1f, 1.6f), null, popup);
-		pc.closeButton = Obj("PopupClose", S("popup_close", 0.2f, 0.2f), null, popup, 0.95f, 0.7f);
+		pc.closeButton = Obj("PopupClose", S("popup_close", 0.2f, 0.2f), null, popup, 1f, 0.8f);
 		pc.closeButton.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
 		pc.closeButtonStates = new[] { S("popup_close", 0.2f, 0.2f), S("popup_close_down", 0.2f, 0.2f) };
 		foreach (GameObject part in new[] { popup, pc.overlay, pc.frame, pc.closeButton }) part.GetComponent<Renderer>().enabled = false;
