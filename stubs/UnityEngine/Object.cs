@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -26,22 +25,19 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original)
-		{
-			GameObject source = original is Component c ? c.gameObject : original as GameObject;
-			GameObject clone = Engine.Clone(source);
-			clone.name = source.name + "(Clone)";
-			Engine.Awaken(clone);
-			return original is Component oc ? clone.GetComponent(oc.GetType()) : clone;
-		}
+		public static Object Instantiate(Object original) { return Copy(original, null); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
+			return Copy(original, clone => { clone.transform.position = position; clone.transform.rotation = rotation; });
+		}
+
+		static Object Copy(Object original, Action<GameObject> place)
+		{
 			GameObject source = original is Component c ? c.gameObject : original as GameObject;
 			GameObject clone = Engine.Clone(source);
 			clone.name = source.name + "(Clone)";
-			clone.transform.position = position;
-			clone.transform.rotation = rotation;
+			if (place != null) place(clone);
 			Engine.Awaken(clone);
 			return original is Component oc ? clone.GetComponent(oc.GetType()) : clone;
 		}
