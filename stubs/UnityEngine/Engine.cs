@@ -210,7 +210,6 @@ namespace UnityEngine
 			}
 			CheckTriggers();
 			Time.deltaTime = frame * Time.timeScale;
-			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			Broadcast("Update");
 			foreach (Coroutine co in coroutines.ToArray())
@@ -223,7 +222,6 @@ namespace UnityEngine
 				if (source.destroyed) playing.Remove(source); else source.Advance(frame);
 			foreach (Object o in destroyQueue.ToArray()) Kill(o);
 			destroyQueue.Clear();
-			Time.frameCount++;
 			if (pendingScene != null)
 			{
 				string name = pendingScene;

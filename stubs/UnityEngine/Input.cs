@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Backspace = 8, Escape = 27, Space = 32 }
 
 	public static class Input
 	{
@@ -35,7 +35,6 @@ namespace UnityEngine
 				case "space": return KeyCode.Space;
 				case "escape": return KeyCode.Escape;
 				case "backspace": return KeyCode.Backspace;
-				case "return": return KeyCode.Return;
 				default: return KeyCode.None;
 			}
 		}
@@ -72,8 +71,6 @@ namespace UnityEngine
 		public static float deltaTime;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
-		public static float time;
 		public static float timeSinceLevelLoad;
-		public static int frameCount;
 	}
 }

@@ -118,8 +118,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb) Engine.Call(mb, methodName, value == null ? null : new object[] { value });
 		}
 
-		public void SetActive(bool value) { activeSelf = value; }
-
 		public static GameObject Find(string name)
 		{
 			return Engine.objects.FirstOrDefault(o => !o.destroyed && o.activeInHierarchy && o.name == name);
@@ -183,8 +181,6 @@ namespace UnityEngine
 				return false;
 			}
 		}
-
-		internal bool Waiting { get { return routine.Current is WWW www && !www.isDone; } }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
