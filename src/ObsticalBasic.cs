@@ -54,6 +54,12 @@ public class ObsticalBasic : MonoBehaviour {
 		_vy = 0;
 	}
 
+	// A new round's bear is placed before this obstacle's next Update, and triggers are checked
+	// first, so a leftover obstacle stops colliding as soon as the round rolls in.
+	void FixedUpdate () {
+		if (_gc.state == _gc.ROLL_IN) GetComponent<Collider2D>().enabled = false;
+	}
+
 	void Update () {
 		if (_gc.state == _gc.ROLL_IN) {
 			Destroy(gameObject);

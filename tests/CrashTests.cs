@@ -100,4 +100,18 @@ public class CrashTests
 		Assert.False(g.Bear.isDead);
 		Assert.False(beaver.hitball);
 	}
+
+	[Fact]
+	public void AnObstacleLeftOnTheBallSparesTheNextRoundsBear()
+	{
+		using Game g = new Game();
+		g.StartRound();
+		ObsticalBasic rock = Game.Place(g.GC.ObSmallPF1, -1f).GetComponent<ObsticalBasic>();
+		g.JumpNext();
+		Assert.True(g.Until(() => rock.hitball && System.Math.Abs(rock.transform.position.x) < 0.05f, 200));
+		g.Click("Cog");
+		g.Click("retry");
+		Assert.True(g.Until(() => g.GC.state == g.GC.IN_GAME, 300));
+		Assert.False(g.Bear.isDead);
+	}
 }
