@@ -1,7 +1,8 @@
 /*
  * Every obstacle on the hill. It moves up the slope with the world (or at its own slide speed)
- * until it reaches the ball, which knocks it up and over its top, where it can trip the bear,
- * and off down the other side; that scores a point. A looper stays on the ball and comes round
+ * until the ball rolls onto it: taken up at the ball's foot, it rides the ball's surface up the
+ * front and over the top, where it can trip the bear, and off down the other side. Passing the
+ * bear scores a point, unless the bear has been felled. A looper stays on the ball and comes round
  * again once per loop. It is exiting once it can no longer hurt the bear: past the top for the
  * last time, knocked off by the bear, or sunk into the snow (the beaver). It is removed past the
  * right edge and when a new round rolls in.
@@ -70,7 +71,12 @@ public class ObsticalBasic : MonoBehaviour {
 		if (hitball && !_released && _ball != null) {
 			// Over the ball at the rate its surface turns.
 			_angle -= _gc.speed * _gc.spinRatio * Time.deltaTime;
-			if (_angle < 60 && _loops == 0) exiting = true;
+			if (_angle < 60 && _loops == 0 && !exiting) {
+				// Past the bear for the last time: a point, unless the bear has been felled.
+				exiting = true;
+				GameObject player = _gc.GetPlayer();
+				if (player != null && !player.GetComponent<PlayerControl>().isDead) _gc.addToScore(1);
+			}
 			if (_angle <= -180 && _loops > 0) {
 				_loops--;
 				_angle += 360;
@@ -89,12 +95,11 @@ public class ObsticalBasic : MonoBehaviour {
 				p.y += _vy * Time.deltaTime;
 			} else if (!exiting && GetComponent<Renderer>().bounds.max.y < _baseY) {
 				exiting = true;
-			} else if (!exiting && _ball != null && p.x >= _ball.transform.position.x - _radius) {
+			} else if (!exiting && _ball != null && p.x >= _ball.transform.position.x) {
 				hitball = true;
-				_angle = 180;
+				_angle = 270;
 				p = _ball.transform.position;
-				p.x -= _radius;
-				_gc.addToScore(1);
+				p.y -= _radius;
 				SoundManager.PlaySFX(flySFX, 0.8f, Utils.varyPitch(), false, false);
 			}
 		}

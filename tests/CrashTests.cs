@@ -15,7 +15,7 @@ public class CrashTests
 	{
 		using Game g = new Game("android");
 		g.StartRound();
-		Game.Place((GameObject)typeof(GameController).GetField(prefab).GetValue(g.GC), -1f);
+		Game.Place((GameObject)typeof(GameController).GetField(prefab).GetValue(g.GC), -0.5f);
 		Assert.True(g.Until(() => g.Bear.isDead, 200));
 		string crash = g.Do("frames 30");
 		Assert.Contains("plugin: trackEvent Gameplay / What Killed Them / " + label, string.Join("\n", g.Lines));
@@ -25,7 +25,7 @@ public class CrashTests
 		if (rolledUp) Assert.Equal(0.48 * 1.35, System.Math.Sqrt(p.x * p.x + (p.y + 0.4) * (p.y + 0.4)), 1);
 		else Assert.True(p.x < -0.3f);
 		Assert.True(g.Until(() => g.GC.state == g.GC.GAME_OVER, 400));
-		Assert.Contains("plugin: submitScore " + GameSettings.GOOGLE_LEADERBOARD + " 1", string.Join("\n", g.Lines));
+		Assert.Contains("plugin: submitScore " + GameSettings.GOOGLE_LEADERBOARD + " 0", string.Join("\n", g.Lines));
 	}
 
 	[Fact]
@@ -68,7 +68,7 @@ public class CrashTests
 		ObsticalBasic snowman = Game.Place(g.GC.ObLooper1, -1f).GetComponent<ObsticalBasic>();
 		snowman.setLoops(2);
 		Assert.True(g.Until(() => snowman.hitball, 100));
-		Assert.True(g.Until(() => snowman.getLoops() == 1, 130));
+		Assert.True(g.Until(() => snowman.getLoops() == 1, 160));
 		Assert.False(snowman.exiting);
 		Assert.True(g.Until(() => snowman.getLoops() == 0, 130));
 		Assert.True(g.Until(() => snowman.exiting, 60));

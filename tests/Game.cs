@@ -115,22 +115,26 @@ public sealed class Game : IDisposable
 		Until(() => !popup.enabled, 60);
 	}
 
-	// A round lost by standing still, until the game over menu has settled.
-	public void LoseRound()
+	// A round lost by standing still (after jumping the first rock, for a point), until the game
+	// over menu has settled.
+	public void LoseRound(bool scoreOne = false)
 	{
 		StartRound();
+		if (scoreOne) JumpNext();
 		if (!Until(() => GC.state == GC.GAME_OVER, 900)) throw new Exception("the round did not end");
 		if (!Until(() => GameObject.FindWithTag("Menu").GetComponent<MenuControl>().isReady, 400)) throw new Exception("no menu");
 	}
 
-	// Jumps (twice for a tall one) in time for the next obstacle that the ball knocks over its top.
+	// Jumps (twice for a tall one) in time for the next obstacle that the ball takes up at its foot;
+	// it reaches the top a quarter turn of the ball later.
 	public void JumpNext(bool twice = false)
 	{
 		ObsticalBasic[] before = Engine.Objects.Select(o => o.GetComponent<ObsticalBasic>()).Where(o => o != null && o.hitball).ToArray();
 		if (!Until(() => Engine.Objects.Any(o => o.GetComponent<ObsticalBasic>() != null && o.GetComponent<ObsticalBasic>().hitball && !before.Contains(o.GetComponent<ObsticalBasic>()))))
 			throw new Exception("no obstacle came");
-		if (twice) Do("frames 4", "key space", "frames 12", "key space");
-		else Do("frames 10", "key space");
+		int top = Mathf.RoundToInt(90 / GC.speed);
+		if (twice) Do("frames " + (top - 30), "key space", "frames 12", "key space");
+		else Do("frames " + (top - 20), "key space");
 	}
 
 	public void Dispose()

@@ -209,19 +209,17 @@ public class MenuTests
 			g.StartRound();
 			Game.Place(g.GC.CoinPF, -1f);
 			g.JumpNext();
-			g.Until(() => GameController.score == 1);
 			g.Until(() => g.GC.state == g.GC.GAME_OVER, 900);
-			Assert.Equal(2, GameController.scoreHigh);
+			Assert.Equal(1, GameController.scoreHigh);
 		}
 		using (Game again = new Game(prefs: prefs))
 		{
-			Assert.Equal(2, GameController.scoreHigh);
+			Assert.Equal(1, GameController.scoreHigh);
 			Assert.Equal(1, GameController.coins);
 			again.StartRound();
 			again.JumpNext();
-			again.JumpNext(twice: true);
 			again.JumpNext();
-			Assert.True(again.Until(() => GameController.score == 3, 300));
+			Assert.True(again.Until(() => GameController.score == 2, 300));
 			Assert.Single(again.Named("NewHighScore"));
 		}
 		File.Delete(prefs);

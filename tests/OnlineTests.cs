@@ -21,7 +21,7 @@ public class OnlineTests
 			for (int i = 1; i <= 12; i++)
 				http.GetStringAsync(Game.ServerUrl + "/interchange/highscores/submit?name=P" + (char)('A' + i) + "&score=" + (100 + i)).Wait();
 		g.ClosePopUp();
-		g.LoseRound();
+		g.LoseRound(scoreOne: true);
 		int best = GameController.scoreHigh;
 		g.Click("scores");
 		Assert.Equal(g.GC.SCORES, g.GC.state);
@@ -60,7 +60,7 @@ public class OnlineTests
 		using (Game g = new Game("web", prefs: prefs, server: true))
 		{
 			g.ClosePopUp();
-			g.LoseRound();
+			g.LoseRound(scoreOne: true);
 			g.Click("scores");
 			g.Click("SubmitPanel(Clone)");
 			g.Do("type abcdefghijklmnopq");
@@ -71,7 +71,7 @@ public class OnlineTests
 		using (Game again = new Game("web", prefs: prefs, server: true))
 		{
 			again.ClosePopUp();
-			again.LoseRound();
+			again.LoseRound(scoreOne: true);
 			again.Click("scores");
 			Assert.Null(Game.Find("SubmitPanel(Clone)"));
 		}

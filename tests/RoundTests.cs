@@ -67,12 +67,11 @@ public class RoundTests
 		using Game g = new Game();
 		g.StartRound();
 		g.JumpNext();
-		Assert.True(g.Until(() => g.Named("Rock").Count() == 0, 300));
-		Assert.Equal(1, GameController.score);
+		Assert.Equal(0, GameController.score);
+		Assert.True(g.Until(() => GameController.score == 1, 60));
 		Assert.False(g.Bear.isDead);
-		g.JumpNext();
 		Assert.True(g.Until(() => g.GC.state == g.GC.GAME_OVER, 600));
-		Assert.Equal(2, GameController.score);
+		Assert.Equal(1, GameController.score);
 	}
 
 	[Fact]
@@ -81,12 +80,34 @@ public class RoundTests
 		using Game g = new Game();
 		g.StartRound();
 		g.JumpNext();
+		g.JumpNext();
 		Assert.True(g.Until(() => g.Named("Tree").Any(), 400));
 		ObsticalBasic tree = g.Named("Tree").First().GetComponent<ObsticalBasic>();
 		g.JumpNext(twice: true);
 		Assert.True(g.Until(() => tree.exiting, 300));
 		Assert.False(g.Bear.isDead);
-		Assert.Equal(2, GameController.score);
+		Assert.Equal(3, GameController.score);
+	}
+
+	// The pattern "tree, high bird, tree pushed back", at each speed it comes at.
+	[Theory]
+	[InlineData(1.5f, 0)]
+	[InlineData(1.8f, 1)]
+	[InlineData(2.1f, 2)]
+	public void TreeHighBirdTreeCanBeCleared(float speed, int ballsJumped)
+	{
+		using Game g = new Game();
+		g.StartRound();
+		typeof(GameController).GetField("_obsticalCoolDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(g.GC, 100f);
+		g.GC.speed = speed;
+		g.GC.numBallsJumped = ballsJumped;
+		Game.Place(g.GC.ObBigPF1, -2.6f);
+		g.GC.createBird(true, true);
+		Game.Place(g.GC.ObBigPF1, -3.1f - speed);
+		g.JumpNext(twice: true);
+		g.JumpNext(twice: true);
+		Assert.True(g.Until(() => GameController.score == 3, 200));
+		Assert.False(g.Bear.isDead);
 	}
 
 	[Fact]
@@ -135,13 +156,13 @@ public class RoundTests
 		Assert.Equal(0f, GameObject.FindWithTag("Ball").transform.position.x, 3);
 	}
 
-	// Every pattern is spawned by the round itself; the bear is kept out of harm's way.
+	// Every pattern is spawned by the round itself; nothing touches the bear.
 	[Fact]
 	public void EveryObstaclePatternComesUpTheHill()
 	{
 		using Game g = new Game(seed: 7);
 		g.StartRound();
-		g.Bear.isDead = true;
+		g.Bear.GetComponent<BoxCollider2D>().enabled = false;
 		string[] kinds = { "Rock1", "Rock2", "Rock3", "Tree", "Moose", "Beaver", "Bird", "Snowman", "Penguin", "Coin" };
 		System.Collections.Generic.HashSet<string> seen = new System.Collections.Generic.HashSet<string>();
 		for (int i = 0; i < 12000 && !kinds.All(k => seen.Any(s => s.StartsWith(k))); i++)

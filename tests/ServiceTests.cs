@@ -56,6 +56,7 @@ public class ServiceTests
 		using Game g = new Game("android");
 		g.StartRound();
 		g.JumpNext();
+		g.JumpNext();
 		Assert.True(g.Until(() => g.GC.state == g.GC.GAME_OVER && GameObject.FindWithTag("Player") == null, 900));
 		GameObject dropdown = Game.Find("DropdownMenu");
 		Assert.True(g.Until(() => dropdown.transform.position.y < 1.33f, 200));
