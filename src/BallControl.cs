@@ -1,9 +1,10 @@
 /*
  * The bear's snowball. During ROLL_IN it rolls in from where GameController.addBall put it, down
  * the slope to ballStart, and then starts the round. It spins its BallRotLayer child at the rate
- * the world passes (speed * spinRatio degrees a second), keeps the rolling sound going and makes
- * the snow wave that follows it. ballSwap moves it back to where a speed-up ball hit it, from
- * where it rolls forward to ballStart again.
+ * the world passes (speed * spinRatio degrees a second), keeps the rolling sound going at a volume
+ * of speed - 1 (so it dies away as the ball slows) and makes the snow wave that follows it.
+ * ballSwap moves it back to where a speed-up ball hit it, from where it rolls forward to
+ * ballStart again.
  */
 using UnityEngine;
 
@@ -28,6 +29,7 @@ public class BallControl : MonoBehaviour {
 
 	void Update () {
 		_rotLayer.transform.Rotate(0f, 0f, _gc.speed * _gc.spinRatio * Time.deltaTime);
+		SoundManager.SetAudioSourceVol(SoundManager.SFXTypes.rolling_loop, _gc.speed - 1);
 
 		Vector3 pos = transform.position;
 		if (_gc.state == _gc.ROLL_IN) {

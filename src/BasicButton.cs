@@ -231,8 +231,8 @@ public class BasicButton : MonoBehaviour {
 				_gc.setBearType(true);
 				_gc.hideShop();
 			}else{
-				SoundManager.stopLoopingSFX(SoundManager.SFXTypes.rolling_loop);
 				_gc.quitGame();
+				SoundManager.stopLoopingSFX(SoundManager.SFXTypes.rolling_loop);
 			}
 			
 		}else if(_type == SFX){

@@ -15,6 +15,9 @@ public class MenuTests
 		using Game g = new Game(platform);
 		g.LoseRound();
 		Assert.Contains("music: menu_music", string.Join("\n", g.Lines));
+		Assert.True(g.Until(() => g.GC.speed <= 0, 200));
+		g.Do("frames 1");
+		Assert.Equal(0f, SoundManager.GetAudioSourceVol("rolling_loop"));
 		foreach (string b in buttons) Assert.NotNull(Game.Find(b));
 		Assert.Null(Game.Find(absent));
 		Assert.Equal(0f, GameObject.FindWithTag("Menu").transform.position.y);
@@ -23,6 +26,7 @@ public class MenuTests
 		Assert.True(g.Until(() => GameObject.FindWithTag("Menu") == null, 200));
 		Assert.True(g.Until(() => g.GC.state == g.GC.IN_GAME, 300));
 		Assert.Equal(0, GameController.score);
+		Assert.Equal(0.5f, SoundManager.GetAudioSourceVol("rolling_loop"), 3);
 	}
 
 	[Fact]
@@ -59,6 +63,7 @@ public class MenuTests
 		g.Click("Cog");
 		string home = g.Click("home");
 		Assert.Contains("sound: btn_back", home);
+		Assert.DoesNotContain(SoundManager.soundChannels, c => c != null && c.name == "rolling_loop" && c.GetComponent<AudioSource>().isPlaying);
 		Assert.Equal(g.GC.GAME_OVER, g.GC.state);
 		g.Do("frames 2");
 		Assert.Null(GameObject.FindWithTag("Ball"));

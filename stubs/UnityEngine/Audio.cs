@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not the engine itself): the speaker is standard output. A
-// source plays its clip for the clip's length divided by the pitch, or until Stop when looping.
+// source plays its clip for the clip's length divided by the pitch, or until Stop when looping;
+// its volume stays within 0 and 1.
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -11,7 +12,12 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1;
+		float _volume = 1;
+		public float volume
+		{
+			get { return _volume; }
+			set { _volume = value < 0 ? 0 : value > 1 ? 1 : value; }
+		}
 		public float pitch = 1;
 		public bool loop;
 		public bool isPlaying { get; private set; }
