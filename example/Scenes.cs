@@ -163,7 +163,6 @@ public static class Scenes
 		sdc.useLargeFont = true;
 		GameObject cog = Obj("Cog", S("cog", 0.3f, 0.3f), "Cog");
 		Add<CogControl>(cog, 0.3f, 0.3f);
-		Obj("Start", S("tap_to_start", 1.2f, 0.15f), "Start", null, 0, -1.2f);
 
 		GameObject player = Prefab("Bear", S("bear", 0.3f, 0.4f), "Player");
 		Add<BearDisplay>(player, 0.3f, 0.4f);
@@ -346,6 +345,7 @@ public static class Scenes
 		// Title.
 		GameObject title = Obj("TitleMenu");
 		TitleMenu tm = title.AddComponent<TitleMenu>();
+		Obj("Start", S("tap_to_start", 1.2f, 0.15f), "Start", title, 0, -1.2f);
 		tm.copyrightPF = Button("copyright", 1f, 0.08f);
 		tm.copyrightPF.AddComponent<FadeControl>();
 		GameObject titleBall = Prefab("TitleBall", S("title_ball", 1f, 1f));

@@ -280,7 +280,7 @@ public class BasicButton : MonoBehaviour {
 		
 		}else if(_type == SCORES){
 			
-			if(_gc.state == _gc.ROLL_IN || _gc.state == _gc.SHOP){
+			if(_gc.state == _gc.ROLL_IN || _gc.state == _gc.SHOP || _gc.state == _gc.SCORES){
 				return;
 			}
 			

@@ -250,9 +250,9 @@ public class ShopControl : MonoBehaviour {
 				bearPurchaseUpdate = false;
 				_coinsCollected.GetComponent<ShopCoinDisplay>().resetDisplay();
 				_coinsCollected.GetComponent<ShopCoinDisplay>().displayInt(GameController.coins);
-				MenuControl menu = GameObject.FindWithTag("Menu").GetComponent<MenuControl>();
+				GameObject menu = GameObject.FindWithTag("Menu");
 				if (menu != null) {
-					menu.updateCoinDisplay();
+					menu.GetComponent<MenuControl>().updateCoinDisplay();
 				}
 			}
 		}

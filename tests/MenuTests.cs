@@ -73,6 +73,15 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void OnAndroidTheTitlesGooglePlusButtonSignsInAndStartsNoRound()
+	{
+		using Game g = new Game("android");
+		Assert.Contains("plugin: leaderboardUserSignIn signed in", g.Click("google_plus"));
+		g.Do("frames 60");
+		Assert.Equal(g.GC.START_MENU, g.GC.state);
+	}
+
+	[Fact]
 	public void TheShopBrowsesBuysAndSelectsABear()
 	{
 		string prefs = Path.GetTempFileName();
@@ -97,6 +106,7 @@ public class MenuTests
 			Assert.Equal(g.GC.ROLL_IN, g.GC.state);
 			Assert.True(g.Until(() => Game.Find("Shop(Clone)") == null, 200));
 			Assert.StartsWith("Bear.runKualaBear", GameObject.FindWithTag("Player").GetComponent<SpriteRenderer>().sprite.name.Replace("run2", "run"));
+			Assert.DoesNotContain(g.Lines, l => l.StartsWith("exception"));
 		}
 		using (Game again = new Game(prefs: prefs))
 		{

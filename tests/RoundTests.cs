@@ -42,6 +42,7 @@ public class RoundTests
 		GameObject ball = GameObject.FindWithTag("Ball");
 		Assert.True(ball.transform.position.x > 0.5f);
 		Assert.Null(Game.Find("TitleRoller(Clone)"));
+		Assert.Null(GameObject.FindWithTag("Start"));
 		Assert.True(g.Until(() => g.GC.state == g.GC.IN_GAME, 300));
 		Assert.Equal(0f, ball.transform.position.x, 3);
 		Assert.Equal(0.28f, g.Bear.transform.position.y, 2);
