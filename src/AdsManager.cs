@@ -1,7 +1,7 @@
 /*
  * Decides when an interstitial ad is shown: every gamesPerAd rounds, at the end of a round or
- * when play is pressed again, as displayMode says. When a cross-promotion pop-up is waiting it is
- * shown in the ad's place, and a round whose pop-up was shown gets no ad.
+ * when play is pressed again, as displayMode says. A cross-promotion pop-up shown since the last
+ * of those moments (popUpDisplayed) holds that ad back, so the two never meet on one screen.
  */
 using UnityEngine;
 
@@ -33,23 +33,16 @@ public class AdsManager : MonoBehaviour {
 	public void EndOfGame() {
 		_gamesPlayed++;
 		if (displayMode == AdsDisplayMode.OnEndScreen) showAdIfDue();
+		popUpDisplayed = false;
 	}
 
 	public void RestartPressed() {
 		if (displayMode == AdsDisplayMode.OnOpenScreen) showAdIfDue();
+		popUpDisplayed = false;
 	}
 
 	void showAdIfDue() {
-		if (_gamesPlayed == 0 || _gamesPlayed % gamesPerAd != 0) return;
-		if (popUpDisplayed) {
-			popUpDisplayed = false;
-			return;
-		}
-		CrossPromotion cp = CrossPromotion.instance;
-		if (cp != null && cp.popupAd != null && !cp.GetCrossPromotionDisplayed()) {
-			forceCrossPromotion = true;
-		} else {
-			RalnozoUtils.ShowAd();
-		}
+		if (_gamesPlayed == 0 || _gamesPlayed % gamesPerAd != 0 || popUpDisplayed) return;
+		RalnozoUtils.ShowAd();
 	}
 }

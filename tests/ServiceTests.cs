@@ -10,7 +10,8 @@ public class ServiceTests
 	[Fact]
 	public void EveryThirdRoundLoadsAndShowsAnAdAndEachRoundIsReported()
 	{
-		using Game g = new Game("android");
+		using Game g = new Game("android", server: true);
+		g.ClosePopUp();
 		g.LoseRound();
 		string all = string.Join("\n", g.Lines);
 		Assert.Contains("plugin: trackEvent Gameplay / Game Started / ", all);
