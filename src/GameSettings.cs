@@ -16,7 +16,7 @@ public class GameSettings {
 
 	public static string IOS_ADMOB_ID = "ca-app-pub-0000000000000000/1111111111";
 	public static string GOOGLE_ADMOB_ID = "ca-app-pub-0000000000000000/2222222222";
-	public static string IOS_LEADERBOARD = "rollerpolar_highscores";
+	public static string IOS_LEADERBOARD = "ios_highscores";
 	public static string GOOGLE_LEADERBOARD = "CgkI0000000000EAIQAQ";
 
 	public static PlatformTypes getPlatform() {

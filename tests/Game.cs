@@ -34,7 +34,7 @@ public sealed class Game : IDisposable
 		Fresh();
 		if (server) _server = WebServer.Start(ServerUrl);
 		_ownPrefs = prefs == null;
-		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "rollerpolar-test-" + Guid.NewGuid() + ".prefs");
+		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".prefs");
 		Engine.print = Lines.Add;
 		Program.Setup(new[] { "--platform", platform, "--seed", seed.ToString(), "--prefs", Prefs });
 		Engine.LoadScene(Program.Setup(new[] { "--scene", scene }));

@@ -182,7 +182,7 @@ public class MenuTests
 		g.Do("key escape");
 		Assert.Equal(g.GC.START_MENU, g.GC.state);
 		g.LoseRound();
-		Assert.Contains("external: openExternalURL http://studio.example/mobile/?ref=rollerpolar", g.Click("avail_mobile"));
+		Assert.Contains("external: openExternalURL http://studio.example/mobile/?ref=", g.Click("avail_mobile"));
 		Assert.Contains("external: openExternalURL https://itunes.apple.com/artist/ralnozo/id000000000", g.Click("apple_store"));
 		Assert.Contains("external: openExternalURL https://play.google.com/store/apps/developer?id=Ralnozo", g.Click("google_store"));
 	}

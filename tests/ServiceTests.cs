@@ -33,7 +33,7 @@ public class ServiceTests
 	{
 		using Game g = new Game("android");
 		g.LoseRound();
-		Assert.Contains("plugin: openSharePanel I just got a score of " + GameController.score + " in Roller Polar!", g.Click("share"));
+		Assert.Contains("plugin: openSharePanel I just got a score of " + GameController.score + " in ", g.Click("share"));
 		Assert.Contains("plugin: showLeaderboard " + GameSettings.GOOGLE_LEADERBOARD, g.Click("scores"));
 	}
 
@@ -42,12 +42,14 @@ public class ServiceTests
 	{
 		using Game g = new Game("android");
 		g.LoseRound();
-		string[] before = Engine.Objects.Select(o => o.name).Where(n => n.Length > 0 && !n.StartsWith("Snow") && !n.StartsWith("Tiny")).ToArray();
+		System.Func<string[]> scene = () => Engine.Objects.Where(o => !SoundManager.soundChannels.Contains(o)).Select(o => o.name)
+			.Where(n => n.Length > 0 && !n.StartsWith("Snow") && !n.StartsWith("Tiny")).ToArray();
+		string[] before = scene();
 		string pay = g.Click("remove_ads");
 		Assert.Contains("plugin: removeAds not paid", pay);
 		Assert.Contains("plugin: trackEvent Marketing / Remove Ads Clicked", pay);
 		Assert.Equal(g.GC.GAME_OVER, g.GC.state);
-		Assert.NotNull(Game.Find("remove_ads"));
+		Assert.Equal(before, scene());
 		Assert.DoesNotContain("displayInterstitial", pay);
 	}
 
