@@ -77,9 +77,9 @@ public class CogControl : MonoBehaviour {
         }
         else {
             if (isOver && _clickAvail) {
-                _clickAvail = false;
                 clickHandler();
             }
+            _clickAvail = false;
         }
     }
 

@@ -17,6 +17,7 @@ public class DropdownMenu : MonoBehaviour {
     public Sprite over_sprite;
 
     private bool _isOver = false;
+    private bool _clickAvail = false;
 
     public GameObject scoresPF;
     public GameObject achievementsPF;
@@ -263,11 +264,21 @@ public class DropdownMenu : MonoBehaviour {
             _isOver = false;
         }
 
-        // Toggles on every frame that the pointer is over the sprite while InputHandler.touchDown
-        // is false.
-        if (_isOver && InputHandler.touchDown == false)
+        // Toggles once on release, when the press was over the sprite and the pointer still is.
+        if (InputHandler.touchDown)
         {
-            clickHandler();
+            if (_isOver)
+            {
+                _clickAvail = true;
+            }
+        }
+        else
+        {
+            if (_isOver && _clickAvail)
+            {
+                clickHandler();
+            }
+            _clickAvail = false;
         }
 
         //State control

@@ -5,7 +5,7 @@ public class ScoreDisplayController : MonoBehaviour {
 	private float _spacer = 0.02f;
 	private GameObject _ball;
 	public GameObject digitPF;
-	private GameObject[] _digits;//1st 2nd and 3rd digit
+	private GameObject[] _digits;//one for each digit of the largest int
 
 	public bool useLargeFont;
 	public  int numToDisplay;
@@ -23,7 +23,7 @@ public class ScoreDisplayController : MonoBehaviour {
 	}
 
 	void addDigits() {
-		_digits = new GameObject[3];
+		_digits = new GameObject[10];
 		float pos = -_spacer;
 		for(int i=0; i<_digits.Length; i++) {
 			Vector3 loc = new Vector3(pos, 0, 0);

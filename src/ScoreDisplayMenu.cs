@@ -21,7 +21,7 @@ public class ScoreDisplayMenu : MonoBehaviour {
 	}
 
 	void addDigits() {
-		_digits = new GameObject[3];
+		_digits = new GameObject[10];	// one for each digit of the largest int
 		float sW = -_spacer;
 		for (int i=0; i<_digits.Length; i++) {
 			Vector3 pos = new Vector3(sW, 0, 0);
@@ -34,6 +34,7 @@ public class ScoreDisplayMenu : MonoBehaviour {
 			nf.useLargeFont = useLargeFont;
 			_digits[i] = digit;
 			sW += _spacer;
+			digit.GetComponent<SpriteRenderer>().sortingLayerName = _digitLayerName;
 			if (_digitSortingOrder >= 0) {
 				digit.GetComponent<Renderer>().sortingOrder = _digitSortingOrder;
 			}

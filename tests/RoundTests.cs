@@ -76,6 +76,26 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void AFourDigitScoreShowsOverTheBallAndInTheGameOverMenu()
+	{
+		using Game g = new Game();
+		g.StartRound();
+		GameController.score = 999;
+		g.JumpNext();
+		Assert.True(g.Until(() => GameController.score == 1000, 60));
+		Assert.Equal("large_1 large_0 large_0 large_0", Shown(Game.Find("Score")));
+		Assert.True(g.Until(() => GameObject.FindWithTag("Menu") != null, 900));
+		g.Do("frames 2");
+		Assert.Equal(new[] { "large_1 large_0 large_0 large_0", "num_1 num_0 num_0 num_0" },
+			GameObject.FindWithTag("Menu").GetComponentsInChildren<ScoreDisplayMenu>().Select(d => Shown(d.gameObject)));
+	}
+
+	static string Shown(GameObject display)
+	{
+		return string.Join(" ", display.GetComponentsInChildren<SpriteRenderer>().Where(r => r.sprite != null).Select(r => r.sprite.name));
+	}
+
+	[Fact]
 	public void ADoubleJumpClearsATree()
 	{
 		using Game g = new Game();
