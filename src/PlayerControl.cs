@@ -352,6 +352,7 @@ public class PlayerControl : MonoBehaviour {
 			} else if(objName == "Moos") {
 				_displayState = TREE;
 				_forceUp = 2;
+				_vy += _forceUp;
 				SoundManager.PlaySFX(SoundManager.SFXTypes.thud, 0.5f, Utils.varyPitch(), false, false);
 				SoundManager.PlaySFX(SoundManager.SFXTypes.swing_big, 0.5f, Utils.varyPitch(), false, false);
 				_gc.playBearFlySFX();
@@ -364,6 +365,7 @@ public class PlayerControl : MonoBehaviour {
 				if(ob.getLoops() > 0) {
 					_displayState = TREE;
 					_forceUp = 2;
+					_vy += _forceUp;
 					SoundManager.PlaySFX(SoundManager.SFXTypes.thud, 0.5f, Utils.varyPitch(), false, false);
 					SoundManager.PlaySFX(SoundManager.SFXTypes.swing_big, 0.5f, Utils.varyPitch(), false, false);
 					_gc.playBearFlySFX();

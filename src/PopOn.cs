@@ -44,7 +44,7 @@ public class PopOn : MonoBehaviour {
 	void scaleManager() {
 		if(_dir > 0) {
 			if(_scale < 1.1f) {
-				_scale += Time.fixedDeltaTime*_speed;
+				_scale += Time.deltaTime*_speed;
 			} else {
 				_dir = -1;
 			}
@@ -53,7 +53,7 @@ public class PopOn : MonoBehaviour {
 				_scale = 1;
 				_scaleComplete = true;
 			} else {
-				_scale -= Time.fixedDeltaTime*4;
+				_scale -= Time.deltaTime*4;
 			}
 		}
 		updateScale();

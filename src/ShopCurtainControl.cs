@@ -75,6 +75,7 @@ public class ShopCurtainControl : MonoBehaviour {
 			_t += _fGap;
 			_index++;
 			needUpdate = true;
+			if (_index == 9 && _state == CLOSED) break;		// stop at the frame that switches the bear
 		}
 		// The frame at rest after opening is sprites[0], because the index wraps to 0 here.
 		if (_index >= sprites.Length) {		// finish animation

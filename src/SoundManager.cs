@@ -209,7 +209,7 @@ public class SoundManager : MonoBehaviour {
 				if(r == 0) {
 					return Resources.Load(folder + "cow_1") as AudioClip;
 				} else {
-					return Resources.Load(folder + "cow_1") as AudioClip;
+					return Resources.Load(folder + "cow_2") as AudioClip;
 				}
 
 			case SFXTypes.wind:
@@ -319,9 +319,16 @@ public class SoundManager : MonoBehaviour {
 			}
 
 			float vol = getMusicVolume();
-			if(_fadeTargetVol == 0f) {
+			if(vol > _fadeTargetVol) {
 				vol -= _fadeSpeed;
-				if(vol <= 0f) {
+				if(vol <= _fadeTargetVol) {
+					vol = _fadeTargetVol;
+					_musicFade = false;
+				}
+			} else {
+				vol += _fadeSpeed;
+				if(vol >= _fadeTargetVol) {
+					vol = _fadeTargetVol;
 					_musicFade = false;
 				}
 			}

@@ -128,7 +128,7 @@ public class TitleMenu : MonoBehaviour {
 
 		if(InputHandler.touchDown == true) {
 			bool b1 = cogIntersect(InputHandler.touchPos);
-			bool b2 = shopBtnIntersect(InputHandler.touchPos);
+			bool b2 = _btnShop != null && shopBtnIntersect(InputHandler.touchPos);
 			bool b3 = _btnGoogle != null && googlepBtnIntersect(InputHandler.touchPos);
 
 			if(b1 == false && b2 == false && b3 == false) {
