@@ -108,16 +108,18 @@ public class CrossPromotion : MonoBehaviour
 
 		// Each missing attribute, or a missing crossPromotion element, keeps its default:
 		// frequency 1, start session 1, and a reset period of 24 hours.
-		if (crossPromotionNode != null && crossPromotionNode.Attributes.GetNamedItem("frequency") != null) {
-			frequency = int.Parse(crossPromotionNode.Attributes.GetNamedItem("frequency").Value);
-		}
-		
-		if(crossPromotionNode != null && crossPromotionNode.Attributes.GetNamedItem("start") != null) {
-			startSessionThreshold = int.Parse(crossPromotionNode.Attributes.GetNamedItem("start").Value);
-		}
-		
-		if(crossPromotionNode != null && crossPromotionNode.Attributes.GetNamedItem("reset") != null) {
-			resetPeriod = int.Parse(crossPromotionNode.Attributes.GetNamedItem("reset").Value);
+		if (crossPromotionNode != null) {
+			if (crossPromotionNode.Attributes.GetNamedItem("frequency") != null) {
+				frequency = int.Parse(crossPromotionNode.Attributes.GetNamedItem("frequency").Value);
+			}
+			
+			if(crossPromotionNode.Attributes.GetNamedItem("start") != null) {
+				startSessionThreshold = int.Parse(crossPromotionNode.Attributes.GetNamedItem("start").Value);
+			}
+			
+			if(crossPromotionNode.Attributes.GetNamedItem("reset") != null) {
+				resetPeriod = int.Parse(crossPromotionNode.Attributes.GetNamedItem("reset").Value);
+			}
 		}
 		
 	

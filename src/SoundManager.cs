@@ -318,19 +318,9 @@ public class SoundManager : MonoBehaviour {
 				return;
 			}
 
-			float vol = getMusicVolume();
-			if(vol > _fadeTargetVol) {
-				vol -= _fadeSpeed;
-				if(vol <= _fadeTargetVol) {
-					vol = _fadeTargetVol;
-					_musicFade = false;
-				}
-			} else {
-				vol += _fadeSpeed;
-				if(vol >= _fadeTargetVol) {
-					vol = _fadeTargetVol;
-					_musicFade = false;
-				}
+			float vol = Mathf.MoveTowards(getMusicVolume(), _fadeTargetVol, _fadeSpeed);
+			if(vol == _fadeTargetVol) {
+				_musicFade = false;
 			}
 			setMusicVolume(vol);
 		}
