@@ -1439,8 +1439,8 @@ public class GameController : MonoBehaviour {
 	public static int getNextBearType(){
 	  int val = bearType;
 		val++;
-		if(val>6)
-		  val = 0;
+		if(val>BEAR_BARE)
+		  val = BEAR_NORM;
 
 		return val;
 	}
@@ -1448,8 +1448,8 @@ public class GameController : MonoBehaviour {
 	public static int getPrevBearType(){
 	  int val = bearType;
 		val--;
-		if(val<0)
-		  val = 6;
+		if(val<BEAR_NORM)
+		  val = BEAR_BARE;
 
 		return val;
 	}

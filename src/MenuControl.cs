@@ -375,7 +375,7 @@ public class MenuControl : MonoBehaviour
             transform.position = p;
         }
         // Adds an acceleration of 0.6 units per second to the step that each frame applies.
-        vy += 60f * 0.01f * Time.deltaTime; ;
+        vy += 60f * 0.01f * Time.deltaTime;
     }
     /// <summary>
     /// Destroys the tracked objects first, including the Google button, which is not a child of the

@@ -83,7 +83,7 @@ public class PopupController : MonoBehaviour {
 		sr.sprite = Sprite.Create( texture, new Rect( 0, 0, texture.width, texture.height ), new Vector2( 0.5f, 0.5f ), 100f );
 		
 		transform.localScale = new Vector3(1,1,1);
-		BoxCollider2D box = gameObject.AddComponent<BoxCollider2D>() as BoxCollider2D;
+		BoxCollider2D box = gameObject.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(sr.sprite.bounds.size.x, sr.sprite.bounds.size.y);
 		
 		opacity = 0;

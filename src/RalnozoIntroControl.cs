@@ -45,7 +45,7 @@ public class RalnozoIntroControl : MonoBehaviour
     }
     private void Start()
     {
-        _gap = (1f / (float)fps);
+        _gap = 1f / fps;
         _index = 0;
         _prevIndex = 0;
         // The first frame is held for eight gaps, which is 0.8 s.

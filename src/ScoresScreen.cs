@@ -181,12 +181,12 @@ public class ScoresScreen : MonoBehaviour {
 		if (maxNum >= HighScore.instance.highScores.Count) {
 			maxNum = HighScore.instance.highScores.Count;
 		}
-		for (int i=0; i<10; i++) {
+		for (int i=0; i<numPerPage; i++) {
 			_highScoreLines[i].GetComponent<HighScoreLine>().displayRank((minNum+i+1).ToString()+".");
 			_highScoreLines[i].GetComponent<HighScoreLine>().displayName("...");
 			_highScoreLines[i].GetComponent<HighScoreLine>().displayScore("...");
 		}
-		for (int i=0; i<10; i++) {
+		for (int i=0; i<numPerPage; i++) {
 			if (i >= HighScore.instance.highScores.Count) break;
 			HighScoreLine line = _highScoreLines[i].GetComponent<HighScoreLine>();
 			HighScore.Score score = HighScore.instance.highScores[i];

@@ -277,7 +277,7 @@ public class ShopControl : MonoBehaviour {
 			v3.y = cy;
 			transform.position = v3;
 		}
-		vy += 0.59999996f * Time.deltaTime;
+		vy += 60f * 0.01f * Time.deltaTime;
 	}
 
 	/// <summary>

@@ -33,7 +33,7 @@ public class ShopCurtainControl : MonoBehaviour {
 
 	void Awake () {
 		// set duration between images
-		_sr = GetComponent<SpriteRenderer>() as SpriteRenderer;
+		_sr = GetComponent<SpriteRenderer>();
 
 		_index = 0;
 

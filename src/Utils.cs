@@ -30,7 +30,7 @@ public class Utils {
 	}
 
 	public static float roundToDecimalPlace(float val, int places) {
-		return (float)System.Math.Round((double)val, places, System.MidpointRounding.AwayFromZero);
+		return (float)System.Math.Round(val, places, System.MidpointRounding.AwayFromZero);
 	}
 
 	public static float clamp(float val, float min, float max) {
