@@ -40,7 +40,6 @@ public class BeaverControl : MonoBehaviour {
 
         _gap = 1f / fps;
         _index = 0;
-        float _newFPS = 5.5f - _gc.speed;
         _time = _gap;
 
         _sr.sprite = _sprites[_index];

@@ -293,9 +293,7 @@ public class PlayerControl : MonoBehaviour {
 				isDormant = true;
 			} else {
 				Vector3 pos = transform.position;
-				float bt = (_ball.transform.position.y+_ballRadius);
-				float fg = Utils.easeFloatTo(pos.y, bt,0.1f);
-				pos.y = fg;
+				pos.y = Utils.easeFloatTo(pos.y, _ball.transform.position.y+_ballRadius, 0.1f);
 				_nextPos = pos;
 			}
 		}

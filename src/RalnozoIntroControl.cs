@@ -36,11 +36,7 @@ public class RalnozoIntroControl : MonoBehaviour
         // null sprite in its slot.
         for (int i = 1; i <= numFrames; i++)
         {
-            string n = "bear_intro";
-            string num = i.ToString();
-            string img_name = n + num;
-            Sprite sp = Resources.Load<Sprite>("RalnozoIntro/" + img_name);
-            _sprites[i - 1] = sp;
+            _sprites[i - 1] = Resources.Load<Sprite>("RalnozoIntro/bear_intro" + i);
         }
     }
     private void Start()

@@ -19,18 +19,14 @@ public class SaveData : MonoBehaviour {
 	}
 
 	public static int getHighScore() {
-		int highScore = 0;
-		highScore = PlayerPrefs.GetInt("highScore");
-		return highScore;
+		return PlayerPrefs.GetInt("highScore");
 	}
 
 	public static void saveCoins(int coins) {
 		PlayerPrefs.SetInt("coins", coins);
 	}
 	public static int getSavedCoins() {
-		int coins = 0;
-		coins = PlayerPrefs.GetInt("coins");
-		return coins;
+		return PlayerPrefs.GetInt("coins");
 	}
 
 	public static void saveBearsUnlocked(int bearType) {

@@ -128,7 +128,6 @@ public class ScoresScreen : MonoBehaviour {
 			lineGO.transform.position = strP;
 			_highScoreLines.Add(lineGO);
 			strP.y -= 0.12f;
-			HighScoreLine lineScript = lineGO.GetComponent<HighScoreLine>();
 		}
 	}
 
@@ -191,10 +190,8 @@ public class ScoresScreen : MonoBehaviour {
 			HighScoreLine line = _highScoreLines[i].GetComponent<HighScoreLine>();
 			HighScore.Score score = HighScore.instance.highScores[i];
 			line.displayRank(score.rank.ToString()+". ");
-			_highScoreLines[i].GetComponent<HighScoreLine>().displayName(HighScore.instance.highScores[i].userName.ToUpper());
-			HighScoreLine line2 = _highScoreLines[i].GetComponent<HighScoreLine>();
-			HighScore.Score score2 = HighScore.instance.highScores[i];
-			line2.displayScore(score2.value.ToString());
+			line.displayName(score.userName.ToUpper());
+			line.displayScore(score.value.ToString());
 		}
 		updateButtons();
 	}

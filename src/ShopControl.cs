@@ -85,7 +85,6 @@ public class ShopControl : MonoBehaviour {
 		v3.x = 0;
 		v3.y = -0.4f;
 		_priceTag.transform.position = v3;
-		int bgPrice = GameController.bearPrices[GameController.bearType];
 		// The price display gets three digits before the first displayInt call.
 		_priceTag.GetComponent<BearPriceDisplay>().addDigits(3);
 		// Must run before setPurchaseButton, because it sets typeIndex, which the button logic

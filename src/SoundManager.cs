@@ -95,8 +95,7 @@ public class SoundManager : MonoBehaviour {
 
 		AudioSource effect = GetAvailAudioSource();
 		effect.clip = GetSoundEffect(effectToPlay);
-		string nm = effectToPlay.ToString();
-		effect.name = nm;
+		effect.name = effectToPlay.ToString();
 		effect.volume = vol;
 		effect.pitch = soundPitch;
 		effect.loop = loop;
@@ -166,8 +165,7 @@ public class SoundManager : MonoBehaviour {
 
 			src = soundChannels[i].GetComponent<AudioSource>();
 			if(src != null && src.name == audio_name) {
-				vol = src.volume;
-				return vol;
+				return src.volume;
 			}
 		}
 		return vol;

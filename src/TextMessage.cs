@@ -110,8 +110,7 @@ public class TextMessage : MonoBehaviour {
 
 	void cleanUp() {
 		for(int i=0; i<_digits.Length; i++) {
-			GameObject del = _digits[i];
-			Destroy(del);
+			Destroy(_digits[i]);
 		}
 
 		Destroy(gameObject);
