@@ -56,19 +56,19 @@ public class BearPriceDisplay : MonoBehaviour {
 
             int digit_i = largestring[i] - '0';
 
-            GameObject numPF = _nums[i];
-            NumberFrame aNumberFrame = numPF.GetComponent<NumberFrame>();
+            GameObject digit = _nums[i];
+            NumberFrame aNumberFrame = digit.GetComponent<NumberFrame>();
             aNumberFrame.show(digit_i);
 
             // Each digit is placed by its centre. With two digits 0.2 wide, the centres land at
             // 0.1 and 0.31 and px ends at 0.52. Removing the trailing spacer leaves a width of
             // 0.51, so the parent moves left by 0.255 from its start.
-            halfw = numPF.GetComponent<SpriteRenderer>().bounds.size.x * 0.5f;
+            halfw = digit.GetComponent<SpriteRenderer>().bounds.size.x * 0.5f;
             px += halfw;
 
-            Vector3 pos = numPF.transform.localPosition;
+            Vector3 pos = digit.transform.localPosition;
             pos.x = px;
-            numPF.transform.localPosition = pos;
+            digit.transform.localPosition = pos;
             px += _spacer + halfw;
         }
 

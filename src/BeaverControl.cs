@@ -97,9 +97,9 @@ public class BeaverControl : MonoBehaviour {
         // Random.Range with ints excludes the maximum, so x shifts by -0.15 to 0.1. The upward
         // speed is 0.6 to 1.2 times the game speed, which is 0.9 to 1.8 at speed 1.5.
         pos.x += UnityEngine.Random.Range(-3, 3) * .05f;
-        float _x = _gc.speed * (Utils.randomDistribution(-15,5,3) * 0.1f);
-        float _y = _gc.speed * (UnityEngine.Random.Range(2, 5) * 0.3f);
-        _gc.createTinySnowParticle(pos, new Vector2(_x, _y));
+        float vx = _gc.speed * (Utils.randomDistribution(-15,5,3) * 0.1f);
+        float vy = _gc.speed * (UnityEngine.Random.Range(2, 5) * 0.3f);
+        _gc.createTinySnowParticle(pos, new Vector2(vx, vy));
     }
 
     void gapManager() {

@@ -37,14 +37,14 @@ public class BirdAnimDisplay : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        bool _update = false;
+        bool update = false;
         _t -= Time.deltaTime;
         // A time accumulator drives the frames, so a long frame can advance several sprites;
         // wrapping past the end also ends a startle.
         while (_t < 0) {
             _t += _fGap;
             _index++;
-            _update = true;
+            update = true;
         }
 
         if (_index >= _sprites.Length) {
@@ -54,7 +54,7 @@ public class BirdAnimDisplay : MonoBehaviour {
                 _state = FLY;
             }
         }
-        if (_update) {
+        if (update) {
             _sr.sprite = _sprites[_index];
         }
     }

@@ -160,7 +160,7 @@ public class CrossPromotion : MonoBehaviour
 
         // With no stored time, the previous value is 0 and the elapsed value is the whole count,
         // so the first qualifying session always resets.
-        int dayElapsed = currentTime - previousSessionTimeStamp;
+        int secondsElapsed = currentTime - previousSessionTimeStamp;
 		// A slot is chosen only on sessions at or after the start threshold that land on a
 		// frequency step. For example, start 2 with frequency 3 picks sessions 2, 5 and 8. A
 		// frequency of zero or less turns selection off.
@@ -169,7 +169,7 @@ public class CrossPromotion : MonoBehaviour
             // up by one on each qualifying session and cycles through the units. After that period
             // it restarts at 0 and the reset time becomes now. For example, with 3 units and a
             // counter of 4, the slot is 4 % 3 = 1.
-            if (dayElapsed >= resetPeriod * 3600) {
+            if (secondsElapsed >= resetPeriod * 3600) {
                 // Reset the timestamp
                 PlayerPrefs.SetInt("crossPromotionLastSessionTime", currentTime);
                 rollingCounter = 0;

@@ -956,9 +956,9 @@ public class GameController : MonoBehaviour {
 	 _coinPitch = 1;
 	 Vector3 pos = new Vector3(0,0,0);
 	 for(int i = 0; i<total;i++){
-	 float height = pushBackDist + i*0.4f;
-	 pos.x = _obStart.x - height;
-	 pos.y = _obStart.y - slopeRatio*height;
+	 float dist = pushBackDist + i*0.4f;
+	 pos.x = _obStart.x - dist;
+	 pos.y = _obStart.y - slopeRatio*dist;
 	 Instantiate(CoinPF,pos,Quaternion.identity);
 	 }
 	}
@@ -969,9 +969,9 @@ public class GameController : MonoBehaviour {
 	 Vector3 pos = new Vector3(0,0,0);
 	 for(int i = 0; i<total;i++){
 	 // The first coin is 0.52 to the right of _obStart; later ones follow every speed*0.5+0.4.
-	 float height = -0.52f+(speed*0.5f + 0.4f)*i;
-	 pos.x = _obStart.x - height;
-	 pos.y = _obStart.y - slopeRatio*height;
+	 float dist = -0.52f+(speed*0.5f + 0.4f)*i;
+	 pos.x = _obStart.x - dist;
+	 pos.y = _obStart.y - slopeRatio*dist;
 	 Instantiate(CoinPF,pos,Quaternion.identity);
 	 }
 	 _obsticalCoolDown += total*0.5f;
@@ -981,9 +981,9 @@ public class GameController : MonoBehaviour {
 	  _coinAvail = false;
 	 Vector3 pos = new Vector3(0,0,0);
 	 for(int i = 0; i<total;i++){
-	 float height = 1.0f+(speed + 0.4f)*i;
-	 pos.x = _obStart.x - height;
-	 pos.y = _obStart.y - slopeRatio*height;
+	 float dist = 1.0f+(speed + 0.4f)*i;
+	 pos.x = _obStart.x - dist;
+	 pos.y = _obStart.y - slopeRatio*dist;
 	 Instantiate(CoinPF,pos,Quaternion.identity);
 	 }
 	 _obsticalCoolDown += total*0.5f;
@@ -1011,9 +1011,9 @@ public class GameController : MonoBehaviour {
 	void createLineOfRocks (int total){
 	 Vector3 pos = new Vector3(0,0,0);
 	 for(int i = 0; i<total;i++){
-	 float height = (speed*0.5f + 0.4f)*i;
-	 pos.x = _obStart.x - height;
-	 pos.y = _obStart.y - slopeRatio*height;
+	 float dist = (speed*0.5f + 0.4f)*i;
+	 pos.x = _obStart.x - dist;
+	 pos.y = _obStart.y - slopeRatio*dist;
 	   // Only the last rock in the line can become a big obstacle, one time in three.
 	   if(i == total-1){
 	     if(Random.Range(0,3) == 0){
@@ -1033,9 +1033,9 @@ public class GameController : MonoBehaviour {
 
 	 Vector3 pos = new Vector3(0,0,0);
 	 for(int i = 0; i<total;i++){
-	 float height = (i*0.4f);
-	 pos.x = _obStart.x - height;
-	 pos.y = _obStart.y - slopeRatio*height;
+	 float dist = (i*0.4f);
+	 pos.x = _obStart.x - dist;
+	 pos.y = _obStart.y - slopeRatio*dist;
 	 Instantiate(getSmallObstical(),pos,Quaternion.identity);
 	 }
 
@@ -1045,9 +1045,9 @@ public class GameController : MonoBehaviour {
 	 Vector3 pos = new Vector3(0,0,0);
 	 for(int i = 0; i<total;i++){
 	 // Trees are spaced speed+0.4 apart, wider than rocks. Each tree adds 0.75 s of cooldown.
-	 float height = (speed + 0.4f)*i;
-	 pos.x = _obStart.x - height;
-	 pos.y = _obStart.y - slopeRatio*height;
+	 float dist = (speed + 0.4f)*i;
+	 pos.x = _obStart.x - dist;
+	 pos.y = _obStart.y - slopeRatio*dist;
 	 Instantiate(getBigObstical(),pos,Quaternion.identity);
 	 }
 	 _obsticalCoolDown += total*0.75f;
@@ -1058,9 +1058,9 @@ public class GameController : MonoBehaviour {
 	 Vector3 pos = new Vector3(0,0,0);
 	 for(int i = 0; i<total;i++){
 	 // A tight cluster 0.32 apart, adding no cooldown.
-	 float height = (i*0.32f);
-	 pos.x = _obStart.x - height;
-	 pos.y = _obStart.y - slopeRatio*height;
+	 float dist = (i*0.32f);
+	 pos.x = _obStart.x - dist;
+	 pos.y = _obStart.y - slopeRatio*dist;
 	 Instantiate(getBigObstical(),pos,Quaternion.identity);
 	 }
 
@@ -1069,9 +1069,9 @@ public class GameController : MonoBehaviour {
 	void createMixedLine (int total){
 	 Vector3 pos = new Vector3(0,0,0);
 	 for(int i = 0; i<total;i++){
-	 float height = (speed*0.5f + 0.4f)*i;
-	 pos.x = _obStart.x - height;
-	 pos.y = _obStart.y - slopeRatio*height;
+	 float dist = (speed*0.5f + 0.4f)*i;
+	 pos.x = _obStart.x - dist;
+	 pos.y = _obStart.y - slopeRatio*dist;
 	  // Each slot is big or small on a coin flip, spaced like the rock line.
 	  if(Utils.randomPosOrNeg() > 0){
 	      Instantiate(getBigObstical(),pos,Quaternion.identity);

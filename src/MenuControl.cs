@@ -181,7 +181,7 @@ public class MenuControl : MonoBehaviour
             o2.name = BasicButton.SHOP;
             o2.transform.localPosition = new Vector3(0f, 0.02f, 0f);
 
-            addMoblieVersionButtons();
+            addMobileVersionButtons();
         }
         else if (GameSettings.getPlatform() == GameSettings.PlatformTypes.android)
         {
@@ -215,7 +215,7 @@ public class MenuControl : MonoBehaviour
             float margin = _btnGoogle.GetComponent<SpriteRenderer>().bounds.size.x * 0.6f;
             _btnGoogle.transform.position = new Vector3(_gc.edgeLeft + margin, _gc.edgeTop - margin, 0f);
 
-            addMoblieVersionButtons();
+            addMobileVersionButtons();
         }
         else
         {
@@ -250,7 +250,7 @@ public class MenuControl : MonoBehaviour
     /// Used by both mobile layouts: adds the bottom row at y -0.8, with the more-games button on
     /// the left, remove-ads on the right and a divider between them.
     /// </summary>
-    private void addMoblieVersionButtons()
+    private void addMobileVersionButtons()
     {
         // More games button
         _btnMoreRalnozo = Instantiate(moreRalnozoPF) as GameObject;

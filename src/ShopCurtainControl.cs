@@ -9,7 +9,7 @@ using UnityEngine;
 
 //
 // usage:
-// call _curtainController.closeCurtains(GameController.getNextBearType()); to open the curtain with texts of the new bear
+// call _curtainControl.closeCurtains(GameController.getNextBearType()); to open the curtain with texts of the new bear
 //
 public class ShopCurtainControl : MonoBehaviour {
 

@@ -104,7 +104,7 @@ public class TitleMenu : MonoBehaviour {
 		return true;
 	}
 
-	bool googlepBtnIntersect(Vector3 v3) {
+	bool googleBtnIntersect(Vector3 v3) {
 		if(v3.x < _btnGoogle.GetComponent<SpriteRenderer>().bounds.min.x) 	return false;
 		if(v3.x > _btnGoogle.GetComponent<SpriteRenderer>().bounds.max.x)	return false;
 		if(v3.y < _btnGoogle.GetComponent<SpriteRenderer>().bounds.min.y)	return false;
@@ -129,7 +129,7 @@ public class TitleMenu : MonoBehaviour {
 		if(InputHandler.touchDown == true) {
 			bool b1 = cogIntersect(InputHandler.touchPos);
 			bool b2 = _btnShop != null && shopBtnIntersect(InputHandler.touchPos);
-			bool b3 = _btnGoogle != null && googlepBtnIntersect(InputHandler.touchPos);
+			bool b3 = _btnGoogle != null && googleBtnIntersect(InputHandler.touchPos);
 
 			if(b1 == false && b2 == false && b3 == false) {
 				if(_clicked == false) {
