@@ -47,7 +47,8 @@ public class OnlineTests
 		g.Click("next_score");
 		g.Do("frames 2");
 		Assert.Equal("13.  BEARY " + best, Table()[2]);
-		g.Do("click -0.85 0.27", "frames 2");
+		g.Click("scores");
+		g.Do("frames 1");
 		Assert.Single(g.Named("Scores(Clone)"));
 		g.Click("home");
 		g.Do("frames 2");
